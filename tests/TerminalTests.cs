@@ -6,6 +6,7 @@
  */
 using System;
 using System.IO;
+using System.Runtime.InteropServices;
 using ECRCommXLib;
 using Xunit;
 
@@ -19,6 +20,29 @@ namespace ECRCommXLib.Tests
             pos.CommOpenTCP("localhost", "2000");
             Assert.Equal(0, pos.LastResult);
             return pos;
+        }
+
+        [DllImport("libc")]
+        private static extern int pipe(int[] fds);
+
+        [DllImport("libc")]
+        private static extern int dup2(int from, int to);
+
+        [DllImport("libc")]
+        private static extern int close(int fd);
+
+        [DllImport("libc")]
+        private static extern IntPtr write(int fd, byte[] data, IntPtr count);
+
+        // The stand-in's keypad is standard input: make it a pipe that holds these keys, then ends.
+        private static void Keypad(params byte[] keys)
+        {
+            var fds = new int[2];
+            Assert.Equal(0, pipe(fds));
+            write(fds[1], keys, (IntPtr)keys.Length);
+            close(fds[1]);
+            dup2(fds[0], 0);
+            close(fds[0]);
         }
 
         private static void Totals(BPOS1Lib pos, byte merch, uint debitAmt, uint debitNum, uint creditAmt, uint creditNum, uint cancelledAmt, uint cancelledNum)
@@ -280,6 +304,10 @@ namespace ECRCommXLib.Tests
             Assert.Equal("Сума: 15,00 €\n\n               abcde\n", pos.LastStatMsgDescription);
             pos.SetScreen(1);
             Assert.Equal("Insert card", pos.LastStatMsgDescription);
+            Keypad((byte)'5');
+            pos.ReadKey(1);
+            Assert.Equal(0, pos.LastResult);
+            Assert.Equal((byte)'5', pos.Key);
             pos.SetLine(4, 0, "x", 0);
             Assert.Equal(2, pos.LastErrorCode);
             pos.SetControlMode(false);
@@ -404,6 +432,7 @@ namespace ECRCommXLib.Tests
             pos.SetLine(0, 0, "x", 0);
             Assert.Equal(5, pos.LastErrorCode);
             pos.SetControlMode(true);
+            Keypad();
             pos.ReadKey(0);
             Assert.Equal(6, pos.LastErrorCode);
             Assert.Equal(0, pos.Key);
