@@ -56,6 +56,10 @@ static const char *const SCREENS[] = { "Welcome", "Insert card", "Thank you" };
 
 enum { ROWS = 4, COLS = 20 };
 
+/* TerminalID and MerchantID, made from the merchant index. */
+#define TID "T%07u"
+#define MID "M%09u"
+
 typedef struct {
     uint8_t merch, type, status;
     uint32_t inv, amount, add;
@@ -221,7 +225,7 @@ static int current(Terminal *t) { return t->cur >= 0 || fail(t, 3); }
 static char *receipt(Terminal *t, const Txn *x)
 {
     char *s = NULL;
-    put(&s, "MERCHANT M%09u\nTERMINAL T%07u\nTYPE %s\nAMOUNT %u\nADD AMOUNT %u\nINVOICE %u\nRRN %s\nAUTH CODE %s\n"
+    put(&s, "MERCHANT " MID "\nTERMINAL " TID "\nTYPE %s\nAMOUNT %u\nADD AMOUNT %u\nINVOICE %u\nRRN %s\nAUTH CODE %s\n"
         "DATE TIME %s\n%s", x->merch, x->merch, TYPES[x->type], x->amount, x->add, x->inv, x->rrn, x->auth, x->when,
         t->extra ? t->extra : "");
     return s;
@@ -241,7 +245,7 @@ static char *totals(Terminal *t, uint8_t merch, const char *title)
         t->num[kind]++;
     }
     char *s = NULL;
-    put(&s, "%s\nMERCHANT M%09u\nBATCH %u\nDEBIT %u %u\nCREDIT %u %u\nCANCELLED %u %u\n", title, merch, t->batch_num,
+    put(&s, "%s\nMERCHANT " MID "\nBATCH %u\nDEBIT %u %u\nCREDIT %u %u\nCANCELLED %u %u\n", title, merch, t->batch_num,
         t->num[0], t->amt[0], t->num[1], t->amt[1], t->num[2], t->amt[2]);
     return s;
 }
@@ -430,23 +434,17 @@ static HRESULT get_PAN(Terminal *t, BSTR *out)
 
 GET_STR(get_DateTime, t->view.when)
 
-static HRESULT get_TerminalID(Terminal *t, BSTR *out)
+static HRESULT shown_id(Terminal *t, const char *format, BSTR *out)
 {
     char id[16] = "";
     if (t->ids >= 0)
-        snprintf(id, sizeof id, "T%07u", t->ids);
+        snprintf(id, sizeof id, format, t->ids);
     *out = bstr(id);
     return S_OK;
 }
 
-static HRESULT get_MerchantID(Terminal *t, BSTR *out)
-{
-    char id[16] = "";
-    if (t->ids >= 0)
-        snprintf(id, sizeof id, "M%09u", t->ids);
-    *out = bstr(id);
-    return S_OK;
-}
+static HRESULT get_TerminalID(Terminal *t, BSTR *out) { return shown_id(t, TID, out); }
+static HRESULT get_MerchantID(Terminal *t, BSTR *out) { return shown_id(t, MID, out); }
 
 GET_STR(get_AuthCode, t->view.auth)
 GET_STR(get_ExpDate, SHOWN(CARD_EXP))
@@ -511,7 +509,7 @@ static HRESULT PrintBatchJournal(Terminal *t, uint8_t merch)
     if (!begin(t, "PrintBatchJournal", 1))
         return S_OK;
     char *s = NULL;
-    put(&s, "BATCH JOURNAL\nMERCHANT M%09u\nBATCH %u\n", merch, t->batch_num);
+    put(&s, "BATCH JOURNAL\nMERCHANT " MID "\nBATCH %u\n", merch, t->batch_num);
     for (int i = 0; i < t->count; i++) {
         Txn *x = &t->batch[i];
         if (x->merch == merch)
@@ -686,7 +684,7 @@ GET_STR(get_CurrencyCode, t->currency)
 static HRESULT POSGetInfo(Terminal *t)
 {
     if (begin(t, "POSGetInfo", 1))
-        put(&t->info, "TERMINAL T%07u\nBATCH %u\nTRANSACTIONS %d\nECR STATUS %u", 1, t->batch_num, t->count, t->ecr);
+        put(&t->info, "TERMINAL " TID "\nBATCH %u\nTRANSACTIONS %d\nECR STATUS %u", 1, t->batch_num, t->count, t->ecr);
     return S_OK;
 }
 
