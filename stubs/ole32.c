@@ -256,11 +256,12 @@ static void print(Terminal *t, char *owned)
     t->slip = 1;
 }
 
-static int account(Terminal *t, const uint16_t *curr)
+/* Keeps a required text in *dst; an empty one is error 2. */
+static int keep(Terminal *t, char **dst, const uint16_t *text)
 {
-    if (empty(curr))
+    if (empty(text))
         return fail(t, 2);
-    take(&t->currency, narrow(curr));
+    take(dst, narrow(text));
     return 1;
 }
 
@@ -641,14 +642,14 @@ GET_STR(get_Track3, t->card == 2 ? CARD_TRACK3 : "")
 static HRESULT Balance(Terminal *t, uint8_t merch, const uint16_t *curr, uint8_t acc)
 {
     (void)merch;
-    if (begin(t, "Balance", 1) && account(t, curr))
+    if (begin(t, "Balance", 1) && keep(t, &t->currency, curr))
         t->view.amount = t->balance[acc];
     return S_OK;
 }
 
 static HRESULT Deposit(Terminal *t, uint8_t merch, uint32_t amount, const uint16_t *curr, uint8_t acc)
 {
-    if (begin(t, "Deposit", 1) && account(t, curr) && transact(t, 5, merch, amount, 0, ""))
+    if (begin(t, "Deposit", 1) && keep(t, &t->currency, curr) && transact(t, 5, merch, amount, 0, ""))
         t->balance[acc] += amount;
     return S_OK;
 }
@@ -706,7 +707,7 @@ static HRESULT SelectApp(Terminal *t, const uint16_t *name, uint32_t idx)
 {
     (void)idx;
     if (begin(t, "SelectApp", 1))
-        empty(name) ? (void)fail(t, 2) : take(&t->app, narrow(name));
+        keep(t, &t->app, name);
     return S_OK;
 }
 
@@ -807,7 +808,7 @@ GET(get_CompletionInvoiceNum, uint32_t, t->completed)
 
 static HRESULT CashAdvance(Terminal *t, uint8_t merch, uint32_t amount, const uint16_t *curr, uint8_t acc)
 {
-    if (begin(t, "CashAdvance", 1) && account(t, curr) && (amount <= t->balance[acc] || fail(t, 4))
+    if (begin(t, "CashAdvance", 1) && keep(t, &t->currency, curr) && (amount <= t->balance[acc] || fail(t, 4))
         && transact(t, 6, merch, amount, 0, ""))
         t->balance[acc] -= amount;
     return S_OK;
@@ -875,7 +876,7 @@ static HRESULT UseMac(Terminal *t, uint8_t type, const uint16_t *key)
     if (type == 0)
         take(&t->key_text, NULL);
     else
-        empty(key) ? (void)fail(t, 2) : take(&t->key_text, narrow(key));
+        keep(t, &t->key_text, key);
     return S_OK;
 }
 
