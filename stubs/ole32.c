@@ -11,6 +11,7 @@
  * properties. Strings cross as BSTRs and are kept here as UTF-8.
  */
 #define _GNU_SOURCE
+#include <errno.h>
 #include <stdarg.h>
 #include <stdint.h>
 #include <stdio.h>
@@ -569,7 +570,11 @@ static HRESULT ReadKey(Terminal *t, uint8_t timeout)
     FD_SET(0, &in);
     struct timeval wait = { timeout, 0 };
     unsigned char c = 0;
-    if (select(1, &in, NULL, NULL, &wait) <= 0 || read(0, &c, 1) != 1)
+    int ready;
+    /* Mono stops threads with signals, which cut select short; Linux leaves in wait the time not yet waited. */
+    while ((ready = select(1, &in, NULL, NULL, &wait)) < 0 && errno == EINTR)
+        FD_SET(0, &in);
+    if (ready <= 0 || read(0, &c, 1) != 1)
         fail(t, 6);
     t->key = c;
     return S_OK;

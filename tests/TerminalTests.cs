@@ -308,6 +308,23 @@ namespace ECRCommXLib.Tests
             pos.ReadKey(1);
             Assert.Equal(0, pos.LastResult);
             Assert.Equal((byte)'5', pos.Key);
+            // A key that comes while another thread collects garbage: Mono's signals must not cut the wait short.
+            var fds = new int[2];
+            Assert.Equal(0, pipe(fds));
+            dup2(fds[0], 0);
+            close(fds[0]);
+            var typist = new System.Threading.Thread(() =>
+            {
+                for (int i = 0; i < 20; i++)
+                    GC.Collect();
+                write(fds[1], new[] { (byte)'7' }, (IntPtr)1);
+                close(fds[1]);
+            });
+            typist.Start();
+            pos.ReadKey(5);
+            typist.Join();
+            Assert.Equal(0, pos.LastResult);
+            Assert.Equal((byte)'7', pos.Key);
             pos.SetLine(4, 0, "x", 0);
             Assert.Equal(2, pos.LastErrorCode);
             pos.SetControlMode(false);
