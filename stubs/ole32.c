@@ -107,7 +107,8 @@ static char *narrow(const uint16_t *s)
     return o;
 }
 
-/* A new BSTR as Mono frees it on Linux: the byte length in the 4 bytes before the text. */
+/* A new BSTR as Mono frees it on Linux: the byte length in the 4 bytes before the text. A byte that
+ * does not start a whole UTF-8 sequence stands for itself. */
 static BSTR bstr(const char *s)
 {
     const unsigned char *q = (const unsigned char *)(s ? s : "");
@@ -115,10 +116,14 @@ static BSTR bstr(const char *s)
     uint16_t *o = (uint16_t *)(block + 1), *p = o;
     while (*q) {
         uint32_t c = *q++;
-        int more = c >= 0xF0 ? 3 : c >= 0xE0 ? 2 : c >= 0xC0 ? 1 : 0;
+        int more = c >= 0xF0 ? 3 : c >= 0xE0 ? 2 : c >= 0xC0 ? 1 : 0, got = 0;
+        while (got < more && (q[got] & 0xC0) == 0x80)
+            got++;
+        if (got < more)
+            more = 0;
         if (more)
             c &= 0x3F >> more;
-        while (more-- > 0 && (*q & 0xC0) == 0x80)
+        while (more-- > 0)
             c = c << 6 | (*q++ & 0x3F);
         if (c >= 0x10000)
             *p++ = 0xD800 + ((c - 0x10000) >> 10), c = 0xDC00 + (c & 0x3FF);

@@ -382,6 +382,11 @@ namespace ECRCommXLib.Tests
             Assert.Equal(0, pos.LastResult);
             pos.ReqDataFile();
             Assert.Equal("price list\nкава 45,00\n", pos.DataFile);
+            // Bytes that are not UTF-8 (here Latin-1) come back as themselves.
+            File.WriteAllBytes(path, new byte[] { (byte)'c', (byte)'a', (byte)'f', 0xE9, (byte)'\n' });
+            pos.SendFile(path, 1, 2);
+            pos.ReqDataFile();
+            Assert.Equal("caf\u00e9\n", pos.DataFile);
             File.Delete(path);
         }
 
