@@ -17,10 +17,12 @@ namespace Example
                 return 2;
             }
 
+            // An amount that is not a whole number goes as 0, which the terminal refuses.
+            uint.TryParse(args[2], out uint amount);
             var pos = new BPOS1Lib();
             pos.CommOpenTCP(args[0], args[1]);
             if (pos.LastResult == 0)
-                pos.Purchase(uint.Parse(args[2]), 0, 1);
+                pos.Purchase(amount, 0, 1);
             if (pos.LastResult != 0)
             {
                 Console.WriteLine($"error {pos.LastErrorCode}: {pos.LastErrorDescription}");

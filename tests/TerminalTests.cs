@@ -106,6 +106,9 @@ namespace ECRCommXLib.Tests
             pos.Cancel();
             Assert.Equal(2, pos.TrnStatus);
             Totals(pos, 2, 1700, 1, 0, 0, 300, 1);
+
+            // The example sale: an amount that is not a whole number is refused as an invalid parameter.
+            Assert.Equal(1, Example.Program.Main(new[] { "localhost", "2000", "15.00" }));
         }
 
         [Fact]
