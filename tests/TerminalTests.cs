@@ -34,15 +34,22 @@ namespace ECRCommXLib.Tests
         [DllImport("libc")]
         private static extern IntPtr write(int fd, byte[] data, IntPtr count);
 
-        // The stand-in's keypad is standard input: make it a pipe that holds these keys, then ends.
-        private static void Keypad(params byte[] keys)
+        // The stand-in's keypad is standard input: make it a pipe and return the end that types into it.
+        private static int Keyboard()
         {
             var fds = new int[2];
             Assert.Equal(0, pipe(fds));
-            write(fds[1], keys, (IntPtr)keys.Length);
-            close(fds[1]);
             dup2(fds[0], 0);
             close(fds[0]);
+            return fds[1];
+        }
+
+        // A keypad that holds these keys, then ends.
+        private static void Keypad(params byte[] keys)
+        {
+            int typing = Keyboard();
+            write(typing, keys, (IntPtr)keys.Length);
+            close(typing);
         }
 
         private static void Totals(BPOS1Lib pos, byte merch, uint debitAmt, uint debitNum, uint creditAmt, uint creditNum, uint cancelledAmt, uint cancelledNum)
@@ -312,16 +319,13 @@ namespace ECRCommXLib.Tests
             Assert.Equal(0, pos.LastResult);
             Assert.Equal((byte)'5', pos.Key);
             // A key that comes while another thread collects garbage: Mono's signals must not cut the wait short.
-            var fds = new int[2];
-            Assert.Equal(0, pipe(fds));
-            dup2(fds[0], 0);
-            close(fds[0]);
+            int typing = Keyboard();
             var typist = new System.Threading.Thread(() =>
             {
                 for (int i = 0; i < 20; i++)
                     GC.Collect();
-                write(fds[1], new[] { (byte)'7' }, (IntPtr)1);
-                close(fds[1]);
+                write(typing, new[] { (byte)'7' }, (IntPtr)1);
+                close(typing);
             });
             typist.Start();
             pos.ReadKey(5);
