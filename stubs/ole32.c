@@ -74,7 +74,7 @@ typedef struct Terminal {
     uint8_t result, error, lang, slip, stat, open, ctrl, key, ecr, term, card, mac;
     char *stat_text;
     Txn *batch, view;
-    int count, cap, cur, ids;
+    int count, cap, cur, id_merch;
     uint32_t next_inv, batch_num, txn_num, completed, amt[3], num[3], balance[256];
     uint16_t screen[ROWS][COLS];
     char *currency, *receipt, *extra, *xml, *app, *scenario, *info, *sent, *data_file, *key_text, *pan_hash,
@@ -196,7 +196,7 @@ static void show(Terminal *t, int i)
     t->view = t->batch[i];
     t->view.data = strdup(t->view.data ? t->view.data : "");
     t->cur = i;
-    t->ids = t->view.merch;
+    t->id_merch = t->view.merch;
     t->card = 1;
 }
 
@@ -444,8 +444,8 @@ GET_STR(get_DateTime, t->view.when)
 static HRESULT shown_id(Terminal *t, const char *format, BSTR *out)
 {
     char id[16] = "";
-    if (t->ids >= 0)
-        snprintf(id, sizeof id, format, t->ids);
+    if (t->id_merch >= 0)
+        snprintf(id, sizeof id, format, t->id_merch);
     *out = bstr(id);
     return S_OK;
 }
@@ -500,7 +500,7 @@ static HRESULT GetBatchTotals(Terminal *t, uint8_t merch)
 static HRESULT CheckConnection(Terminal *t, uint8_t merch)
 {
     if (begin(t, "CheckConnection", 1))
-        t->ids = merch;
+        t->id_merch = merch;
     return S_OK;
 }
 
@@ -918,7 +918,7 @@ HRESULT CoCreateInstance(const GUID *clsid, void *outer, uint32_t context, const
     Terminal *t = calloc(1, sizeof *t);
     t->vtbl = VTABLE;
     t->refs = 1;
-    t->cur = t->ids = -1;
+    t->cur = t->id_merch = -1;
     t->next_inv = t->batch_num = 1;
     for (int row = 0; row < ROWS; row++)
         for (int col = 0; col < COLS; col++)
