@@ -1,6 +1,6 @@
 /*
- * One test a job of the terminal library, each through new BPOS1Lib() as a point-of-sale program
- * creates it, run against the stand-in terminal in stubs/, then the error paths the jobs rest on.
+ * One test for each thing the terminal library does, each through new BPOS1Lib() as a point-of-sale
+ * program creates it, run against the stand-in terminal in stubs/, then the error paths they rest on.
  * Each checks that what went in comes back through the properties, so a member's slot, DispId,
  * type or marshalling breaking fails it.
  */
